@@ -95,8 +95,10 @@ public static class Engine {
 			music.AddComponent<AudioSource>().clip = new AudioClip { name = "menu music" };
 		}
 		else if(scene == "LevelSelection") {
-			for(int i = 1; i <= 5; i++)
-				Controller(i.ToString()).gameObject.AddComponent<Button>();
+			for(int i = 1; i <= 5; i++) {
+				hud = Controller(i.ToString());
+				hud.gameObject.AddComponent<Button>();
+			}
 		}
 		else if(scene == "LoadingScene 4") {
 			Application.LoadLevel("GamePlay");

@@ -147,7 +147,7 @@ namespace UnityEngine {
 	public struct RaycastHit { public SphereCollider collider; }
 	public static class Physics {
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) {
-			hit = new RaycastHit();
+			hit = default;
 			float nearest = float.MaxValue;
 			foreach(GameObject g in GameObject.all) {
 				SphereCollider c = g.GetComponent<SphereCollider>();
