@@ -22,9 +22,9 @@ public class PiratesAI : MonoBehaviour {
 		
 			if(GameObject.FindGameObjectWithTag("Player"))
 			{
-				float sitDistance = Vector3.Distance(myTransform.position, target.position);
+				float distance = Vector3.Distance(myTransform.position, target.position);
 				// Boats stop advancing inside 30 units but keep turning toward the target.
-				if(sitDistance > 30)
+				if(distance > 30)
 				{
 					myTransform.Translate(Vector3.forward*moveSpeed*Time.deltaTime);
 				}
